@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class DestroyTimer : MonoBehaviour {
+	
+	public int removeAfterSeconds = 5;
+
+	// Use this for initialization
+	void Start () {
+	}
+	
+	/// <summary>
+	/// The object is destroyed when a reset is broadcast, so it never lasts into the next round.
+	/// </summary>
+	void ElvoniaReset () {
+		Destroy(gameObject);
+	}
+	
+}
