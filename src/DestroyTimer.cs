@@ -6,6 +6,7 @@ public class DestroyTimer : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		Destroy(gameObject,removeAfterSeconds);
 	}
 	
 	/// <summary>

@@ -223,6 +223,7 @@ public class ElvoniaTools : MonoBehaviour {
 	}
 	
 	void SocialInit () {
+		Social.localUser.Authenticate(SocialProcessAuthentication);
 	}
 	
 	void SocialProcessAuthentication (bool success) {
@@ -242,6 +243,7 @@ public class ElvoniaTools : MonoBehaviour {
 		if (score>bestScore) {
 			bestScore = score;
 			PlayerPrefs.SetInt("bestScore",bestScore);
+			if (social=="gameCenter") Social.ReportScore(bestScore,gameName,SocialProcessScore);
 		}
 	}
 	
@@ -271,6 +273,8 @@ public class ElvoniaTools : MonoBehaviour {
 		// Zero points is added only to push the score of 0 to the label.
 		AddScore(0,null);
 		BannerAdHide();
+		GameObject gameControl = GameObject.Find("GameControl");
+		if (gameControl) gameControl.BroadcastMessage("ElvoniaStart",SendMessageOptions.DontRequireReceiver);
     }
 	
 	public void GameOver () {

@@ -39,6 +39,9 @@ public class SmellyDog : MonoBehaviour
 			case "Tap":
 				StartGame();
 				break;
+			case "MoreGames":
+				MoreGames();
+				break;
 		}
 	}
 
@@ -60,17 +63,13 @@ public class SmellyDog : MonoBehaviour
 		if(elvoniaTools.state == "playing") {
 			return;
 		}
-		elvoniaTools.state = "playing";
+		elvoniaTools.StartGame();
 		gameObject.BroadcastMessage("ShowMenu","Game",SendMessageOptions.DontRequireReceiver);
 		gameObject.BroadcastMessage("SetScrollSpeed",scrollSpeed,SendMessageOptions.DontRequireReceiver);
 	}
 	
 	void GameOver() {
-		// Only a running game can end, so repeated hits do not show the menu twice.
-		if(elvoniaTools.state != "playing") {
-			return;
-		}
-		elvoniaTools.state = "gameOver";
+		// ElvoniaTools.GameOver has already ended the round, once, and set the state.
 		gameObject.BroadcastMessage("ShowMenu","GameOver",SendMessageOptions.DontRequireReceiver);
 	}
 }

@@ -45,6 +45,7 @@ public class ZombiePlayer : MonoBehaviour {
 	}
 		
 	void OnTriggerEnter2D(Collider2D collision) {
+		collision.SendMessage("Activated",SendMessageOptions.DontRequireReceiver);
 		// The same Score trigger in a row counts only once. Reset clears it for the next round.
 		if(lastTrigger == collision.transform) {
 			return;
