@@ -71,14 +71,14 @@ public static class Engine {
 	}
 
 	// Calls a script's method by name, private ones too; a numeric argument is converted to the
-	// parameter's type. Returns false when the script has no such method.
-	internal static bool Call (MonoBehaviour behaviour, string name, object value = null) {
+	// parameter's type. A script without the method is passed over.
+	internal static void Call (MonoBehaviour behaviour, string name, object value = null) {
 		Type type = behaviour.GetType();
 		if (!methods.TryGetValue((type, name), out MethodInfo method)) {
 			method = type.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			methods[(type, name)] = method;
 		}
-		if (method == null) return false;
+		if (method == null) return;
 		object[] args = null;
 		ParameterInfo[] parameters = method.GetParameters();
 		if (parameters.Length == 1) {
@@ -86,7 +86,6 @@ public static class Engine {
 			args = new[] { value != null && !wanted.IsInstanceOfType(value) && value is IConvertible ? Convert.ChangeType(value, wanted) : value };
 		}
 		method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, args, null);
-		return true;
 	}
 
 	// Awake once and OnEnable for scripts whose object has become active; scripts of an object
