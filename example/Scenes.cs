@@ -43,10 +43,11 @@ public static class Scenes {
 		// The playing field is tagged Overlay, so Menu does not take it for a menu.
 		Transform world = Make("World", menus);
 		world.gameObject.tag = "Overlay";
-		AudioClip sound = new AudioClip();
+		AudioClip sound = new AudioClip { name = "blank" };
 
 		Transform player = Make("Player", world, typeof(Rigidbody2D), typeof(AudioSource), typeof(GravityToggle), typeof(ResetObject), typeof(ZombiePlayer));
 		player.position = new Vector3(-3, 0, 0);
+		player.GetComponent<Rigidbody2D>().isKinematic = true;
 		Transform model = Make("Zombie", player, typeof(Animator), typeof(Renderer), typeof(ParticleSystem), typeof(ParticleBooster), typeof(ParticleLayers), typeof(ResetObject));
 		ZombiePlayer zombie = player.GetComponent<ZombiePlayer>();
 		zombie.explodeObject = Explosion();
@@ -70,8 +71,8 @@ public static class Scenes {
 		ground.position = new Vector3(0, -4, 0);
 		ground.GetComponent<Scroll2D>().startDelayInSeconds = 1;
 
-		Make("Main Camera", null, typeof(Camera)).gameObject.tag = "MainCamera";
-		Make("UI Root", null, typeof(UIRootAdjustment));
+		Make("MainCamera", null, typeof(Camera)).gameObject.tag = "MainCamera";
+		Make("UIRoot", null, typeof(UIRootAdjustment));
 		gameControl.SetActive(true);
 	}
 

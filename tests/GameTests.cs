@@ -260,7 +260,7 @@ public class GameTests : IDisposable {
 	public void TheUiHeightFollowsTheScreen () {
 		Host.Launch("ZombieJetpack");
 		Run("wait 0.1", "screen 1080 1920");
-		UIRoot root = GameObject.Find("UI Root").GetComponent<UIRoot>();
+		UIRoot root = GameObject.Find("UIRoot").GetComponent<UIRoot>();
 		Assert.Equal(1280, root.manualHeight);
 		Run("screen 1920 1080");
 		Assert.Equal(720, root.manualHeight);
