@@ -69,7 +69,7 @@ public static class Scenes {
 		Transform ground = Make("Ground", world, typeof(Scroll2D));
 		ground.gameObject.tag = "Ground";
 		ground.position = new Vector3(0, -4, 0);
-		ground.GetComponent<Scroll2D>().startDelayInSeconds = 1;
+		ground.GetComponent<Scroll2D>().startDelayInSeconds = 2;
 
 		Make("MainCamera", null, typeof(Camera)).gameObject.tag = "MainCamera";
 		Make("UIRoot", null, typeof(UIRootAdjustment));

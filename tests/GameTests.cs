@@ -70,11 +70,10 @@ public class GameTests : IDisposable {
 
 	[Fact]
 	public void ARoundMovesThePlayerScrollsSpawnsAndScores () {
-		Host.Launch("ZombieJetpack");
-		Run("wait 5.2", "click Start", "wait 1.1", "click Start", "wait 1.1", "click Tap", "wait 0.5");
+		StartRound("ZombieJetpack");
 		// The ground waits for its start delay, sent with ElvoniaStart.
 		Assert.Equal(0, Find("Ground").position.x);
-		Run("wait 0.6");
+		Run("wait 1");
 		Assert.True(Find("Ground").position.x<0);
 		Assert.NotNull(GameObject.Find("Pipe"));
 		Assert.NotNull(GameObject.Find("Star"));
@@ -200,7 +199,8 @@ public class GameTests : IDisposable {
 		Host.Launch("ZombieJetpack");
 		Assert.Contains("OpenURL: http://elvonia.example/moreapps", Run("wait 5.2", "click MoreGames"));
 		Assert.Null(GameObject.Find("AppleBadge"));
-		Run("wait 0.6", "click Start", "wait 1.1", "click Start", "wait 1.1", "click Tap", "wait 1.1", "enter Gap", "hit Pipe", "wait 2.2");
+		StartRound("ZombieJetpack");
+		Run("enter Gap", "hit Pipe", "wait 2.2");
 		Assert.Contains("OpenURL: http://twitter.com/home?status=I+just+scored+1+in+Zombie+Jetpack", Run("click Twitter", "wait 0.6"));
 		Assert.Contains("OpenURL: https://www.facebook.com/sharer/sharer.php", Run("click Facebook", "wait 0.6"));
 		Assert.Contains("OpenURL: http://games.example/ios/zj", Run("click Apple", "wait 0.6"));
