@@ -202,9 +202,8 @@ public class ElvoniaTools : MonoBehaviour {
 	}
 	
 	void AdMobShow() {
-		// CancelInvoke with no argument cancels every pending Invoke on this component, including
-		// the GameOverHideAds timer and the camera shake.
-		CancelInvoke();
+		// Cancels a pending GameOverHideAds, but not a running camera shake.
+		CancelInvoke("GameOverHideAds");
 		if (!adsOn) return;
 		// No AdMob banner is made while an iAd banner reports itself as showing.
 		if (!iAdConnected) {

@@ -23,6 +23,8 @@ public class ZombiePlayer : MonoBehaviour {
 		animator = GetComponentInChildren<Animator>();
 		if(animator) {
 			playerGO = animator.gameObject;
+			startPos = playerGO.transform.localPosition;
+			startRot = playerGO.transform.localRotation;
 		}
 	}	
 	
@@ -58,6 +60,11 @@ public class ZombiePlayer : MonoBehaviour {
 	
 	void ElvoniaReset() {
 		lastTrigger = null;
+		// Brings the model back from where GameOver moved it.
+		if(playerGO) {
+			playerGO.transform.localPosition = startPos;
+			playerGO.transform.localRotation = startRot;
+		}
 	}
 	
 	void GameOver() {
