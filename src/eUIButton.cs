@@ -109,7 +109,7 @@ public class eUIButton : MonoBehaviour
 	{
 		if (startsSelected)
 		{
-			if ((UICamera.selectedObject == null || !NGUITools.GetActive(UICamera.selectedObject))) {
+			if (UICamera.selectedObject == null || !NGUITools.GetActive(UICamera.selectedObject)) {
 				UICamera.selectedObject = gameObject;
 			} else {
 				UICamera.Notify(gameObject, "OnHover", true);
@@ -168,7 +168,7 @@ public class eUIButton : MonoBehaviour
 		float fSpeed = 0.8f;
 		// This is per frame, not time-scaled. Going from 1 to 1.2, the first frame gives v = 0.2 *
 		// 0.25 * 0.8 = 0.04, so the scale is 1.04.
-		springVelocity = ((springVelocity + (targetScale-currentScale) * fDelta)) * fSpeed;
+		springVelocity = (springVelocity + (targetScale-currentScale) * fDelta) * fSpeed;
 		if(squishy) {
 			// This stretches x and squashes y in opposite directions by up to 0.04.
 			myDelta = Mathf.Sin((Time.realtimeSinceStartup+randomOffset)*5)*0.04f;
