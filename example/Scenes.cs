@@ -48,7 +48,7 @@ public static class Scenes {
 		Transform player = Make("Player", world, typeof(Rigidbody2D), typeof(AudioSource), typeof(GravityToggle), typeof(ResetObject), typeof(ZombiePlayer));
 		player.position = new Vector3(-3, 0, 0);
 		player.GetComponent<Rigidbody2D>().isKinematic = true;
-		Transform model = Make("Zombie", player, typeof(Animator), typeof(Renderer), typeof(ParticleSystem), typeof(ParticleBooster), typeof(ParticleLayers));
+		Make("Zombie", player, typeof(Animator), typeof(Renderer), typeof(ParticleSystem), typeof(ParticleBooster), typeof(ParticleLayers));
 		ZombiePlayer zombie = player.GetComponent<ZombiePlayer>();
 		zombie.explodeObject = Explosion();
 		zombie.explodeSound = zombie.scoreSound = sound;
